@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Spawns the projectile at this transform, also on Left Shift.
+/// </summary>
+public class launcher : MonoBehaviour {
+	public GameObject projectile;
+	void Start () {
+	
+	}
+	public GameObject launch(){
+		GameObject g = (GameObject)Instantiate (projectile, transform.position, transform.rotation);
+		return g;
+	}
+	void Update () {
+		if (Input.GetKeyDown (KeyCode.LeftShift))
+			launch ();
+	}
+}

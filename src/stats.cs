@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class stats : MonoBehaviour {
+    float mhp;
+    float mmp;
+}

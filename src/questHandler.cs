@@ -47,7 +47,7 @@ public class questHandler : MonoBehaviour {
 		quests.Add(1, next);
 		// The constructors add themselves to the quest under the given id, so e and it are never
 		// read.
-		EventTask e = new Task(nextTask(), next, 1, "Random", "some text");
+		Task e = new Task(nextTask(), next, 1, "Random", "some text");
 		e = new Task(nextTask(), next, 2, "Another one", "This text is longer because it is to show how much text can fit in space i declared for lore.");
 		e = new Task(nextTask(), next, 3, "Fail", "You shall not see this...");
 		next.addEdge(1, 3);

@@ -55,7 +55,7 @@ public class instantietePlanes : MonoBehaviour
 }
 
 
-public class blockEffect : MonoBehaviour
+public class blockEffect : effect
 {
 
 
@@ -66,13 +66,13 @@ public class blockEffect : MonoBehaviour
     }
 
 
-    void endEffect() {
+    public override void EndEffect() {
     }
 
 }
 
 
-public class frostEffect : MonoBehaviour
+public class frostEffect : effect
 {
 
 
@@ -80,12 +80,12 @@ public class frostEffect : MonoBehaviour
     void Start()
     {
         // The effect object sits two levels below the character, so the grandparent holds the
-        // stats; endEffect must subtract the same 10.
+        // stats; EndEffect must subtract the same 10.
         transform.parent.parent.GetComponent<characterWalking>().statistics.moveTicks+=10;
     }
 
 
-    void endEffect() {
+    public override void EndEffect() {
         transform.parent.parent.GetComponent<characterWalking>().statistics.moveTicks-=10;
     }
 
@@ -93,7 +93,7 @@ public class frostEffect : MonoBehaviour
 
 
 
-public class fuckUEffect : MonoBehaviour
+public class fuckUEffect : effect
 {
 
     int mt,at;
@@ -101,7 +101,7 @@ public class fuckUEffect : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Saved before being overwritten so endEffect can put back the values from before this
+        // Saved before being overwritten so EndEffect can put back the values from before this
         // effect.
         mt=transform.parent.parent.GetComponent<characterWalking>().statistics.moveTicks;
         at=transform.parent.parent.GetComponent<characterWalking>().statistics.attackTicks;
@@ -109,7 +109,7 @@ public class fuckUEffect : MonoBehaviour
         transform.parent.parent.GetComponent<characterWalking>().statistics.attackTicks=2;
     }
 
-    void endEffect() {
+    public override void EndEffect() {
         transform.parent.parent.GetComponent<characterWalking>().statistics.moveTicks=mt;
         transform.parent.parent.GetComponent<characterWalking>().statistics.attackTicks=at;
     }
@@ -153,7 +153,7 @@ public class igniteEffect : effect
 }
 
 
-public class stunEffect : MonoBehaviour
+public class stunEffect : effect
 {
 
 
@@ -164,7 +164,7 @@ public class stunEffect : MonoBehaviour
     }
 
 
-    void endEffect() {
+    public override void EndEffect() {
     }
 
 }

@@ -117,5 +117,6 @@ public class questHandler : MonoBehaviour {
 	
 	void Update()
 	{
+		UpdateQuests();
 	}
 }

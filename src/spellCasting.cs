@@ -119,6 +119,7 @@ public class spellCasting : MonoBehaviour {
                             caster.statistics.MP--;
                             GameObject o = Instantiate(spellObjs[1], transform.position, transform.rotation) as GameObject;
                             o.GetComponent<fixedTargetProjectile>().target = t.transform;
+                            o.GetComponent<fixedTargetProjectile>().cw = caster;
                         }
                     }
                 }

@@ -9,7 +9,8 @@ namespace UnityEngine
     /// <summary>What Unity's player does with the scene; the host calls Frame once a frame.</summary>
     public static class Engine
     {
-        internal static List<GameObject> roots = new List<GameObject>();
+        /// <summary>The scene's root objects, in the order they were made.</summary>
+        public static List<GameObject> roots = new List<GameObject>();
         internal static List<Object> destroyQueue = new List<Object>();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
@@ -36,13 +37,15 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> LiveObjects()
         {
-            var stack = new Stack<GameObject>(roots);
+            var stack = new Stack<GameObject>();
+            for (int i = roots.Count - 1; i >= 0; i--) stack.Push(roots[i]);
             while (stack.Count > 0)
             {
                 GameObject g = stack.Pop();
                 if (g.destroyed || !g.activeSelf) continue;
                 yield return g;
-                foreach (Transform c in g.transform.children) stack.Push(c.gameObject);
+                var children = g.transform.children;
+                for (int i = children.Count - 1; i >= 0; i--) stack.Push(children[i].gameObject);
             }
         }
 

@@ -63,10 +63,11 @@ namespace UnityEngine
         /// <summary>A prefab: lives outside the scene, gets no callbacks and is not found by Find (the host makes these).</summary>
         public static GameObject CreatePrefab(string name, params Type[] types)
         {
-            var g = new GameObject(name, types);
+            var g = new GameObject(name, Array.IndexOf(types, typeof(RectTransform)) >= 0 ? new[] { typeof(RectTransform) } : new Type[0]);
             Engine.roots.Remove(g);
             g.isPrefab = true;
             g.live = false;
+            foreach (Type t in types) if (t != typeof(RectTransform)) g.AddComponent(t);
             return g;
         }
 

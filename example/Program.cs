@@ -46,7 +46,7 @@ public static class Program
                 Input.held.Remove(k);
                 break;
             case "mouse": Input.mousePosition = new Vector3(F(a[1]), F(a[2]), 0); break;
-            case "at": Input.mousePosition = At(Find(a[1])); break;
+            case "at": Input.mousePosition = At(Find(line.Substring(3).Trim())); break;
             case "cell":
                 int x = int.Parse(a[1]), z = int.Parse(a[2]);
                 Input.mousePosition = ToScreen(new Vector3(x * 8, terrainMaker.getH(x, z) + 4, z * 8));

@@ -69,7 +69,7 @@ public static class Scene
         var d = UI("weapon_displayer", parent, 0, 0, 40, 40, typeof(weaponDisplayer));
         UI("material", d, 0, 0, 40, 40, typeof(Image));
         UI("shade", d, 0, 0, 40, 40, typeof(Image));
-        UI("aura", d, 0, 0, 40, 40, typeof(Image), typeof(gradientPulse));
+        UI("aura", d, 0, 0, 40, 40, typeof(Image), typeof(gradientPulse)).SetActive(false);
         UI("overlay", d, 0, 0, 40, 40, typeof(Image));
     }
 
@@ -182,6 +182,7 @@ public static class Scene
 
         var eqLeft = Inventory("eqLeft", characterUI, 150);
         var eqRight = Inventory("eqRight", characterUI, 650);
+        eqRight.SetActive(false);
         var handSlot = UI("handSlot", characterUI, 0, 0, 44, 44, typeof(hand));
         SlotParts(handSlot);
         var descBox = UI("descBox", characterUI, 400, 500, 200, 80, typeof(Image));
@@ -250,7 +251,7 @@ public static class Scene
         UI("pauseButton", hud, 20, 20, 30, 30, typeof(Image));
         UI("qualityButton", hud, 60, 20, 30, 30, typeof(Image), typeof(shadowButton));
         var inventoryButton = UI("inventoryButton", hud, 780, 300, 30, 30, typeof(Image), typeof(changeState));
-        inventoryButton.GetComponent<changeState>().g = new[] { characterUI, questUI };
+        inventoryButton.GetComponent<changeState>().g = new[] { characterUI, questUI, handSlot };
         var questButton = UI("questButton", hud, 780, 330, 30, 30, typeof(Image), typeof(changeState));
         questButton.GetComponent<changeState>().g = new[] { characterUI, eqLeft };
         var planeText = UI("planeText", hud, 100, 100, 100, 20, typeof(Text));
@@ -308,7 +309,7 @@ public static class Scene
         var cw = me.GetComponent<characterWalking>();
         cw.isPlayer = true;
         cw.mode = characterWalking.Mode.fight;
-        cw.blockPower = 5;
+        cw.blockPower = 30;
         cw.characterX = cw.pcX = StartX;
         cw.characterZ = cw.pcZ = StartZ;
         cw.el = eqLeft;
@@ -334,7 +335,10 @@ public static class Scene
         shell.GetComponent<projectie>().explosion = explosion;
         shell.GetComponent<BoxCollider>().size = new Vector3(4, 4, 4);
         shell.GetComponent<BoxCollider>().isTrigger = true;
-        Obj("cannon", m8, typeof(launcher)).GetComponent<launcher>().projectile = shell;
+        // The model faces +x at rotation 0, so the cannon fires along the model's +x.
+        var cannon = Obj("cannon", m8, typeof(launcher));
+        cannon.GetComponent<launcher>().projectile = shell;
+        cannon.transform.localRotation = Quaternion.Euler(0, 90, 0);
         var weapon3D = Obj("weapon3D", m8, typeof(weapon3DDisplayer));
         Obj("overlay", weapon3D, typeof(MeshFilter), typeof(MeshRenderer));
         Obj("material", weapon3D, typeof(MeshFilter), typeof(MeshRenderer), typeof(gradientPulse3D));

@@ -339,9 +339,9 @@ public class characterWalking : MonoBehaviour
                 this.rotate(0);
             if (g.transform.position.x - this.transform.position.x <- 1)
                 this.rotate(2);
-            if (g.transform.position.y - this.transform.position.y > 1)
+            if (g.transform.position.z - this.transform.position.z > 1)
                 this.rotate(1);
-            if (g.transform.position.y - this.transform.position.y < -1)
+            if (g.transform.position.z - this.transform.position.z < -1)
                 this.rotate(3);
             return false;
         }

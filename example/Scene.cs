@@ -180,12 +180,15 @@ public static class Scene
         qh.questLore1 = questLore;
         qh.questName1 = questName;
 
-        var eqLeft = Inventory("eqLeft", characterUI, 150);
-        var eqRight = Inventory("eqRight", characterUI, 650);
+        // The inventories and the hand stand beside characterUI, which the first character hides, so
+        // that a body's inventory can open beside the player's; both start closed.
+        var eqLeft = Inventory("eqLeft", canvas, 150);
+        var eqRight = Inventory("eqRight", canvas, 650);
+        eqLeft.SetActive(false);
         eqRight.SetActive(false);
-        var handSlot = UI("handSlot", characterUI, 0, 0, 44, 44, typeof(hand));
+        var handSlot = UI("handSlot", canvas, 0, 0, 44, 44, typeof(hand));
         SlotParts(handSlot);
-        var descBox = UI("descBox", characterUI, 400, 500, 200, 80, typeof(Image));
+        var descBox = UI("descBox", canvas, 400, 500, 200, 80, typeof(Image));
         var descText = UI("descText", descBox, 0, 0, 200, 80, typeof(Text));
         descBox.AddComponent<fitSizeToText>().txt = descText.GetComponent<Text>();
 
@@ -251,9 +254,9 @@ public static class Scene
         UI("pauseButton", hud, 20, 20, 30, 30, typeof(Image));
         UI("qualityButton", hud, 60, 20, 30, 30, typeof(Image), typeof(shadowButton));
         var inventoryButton = UI("inventoryButton", hud, 780, 300, 30, 30, typeof(Image), typeof(changeState));
-        inventoryButton.GetComponent<changeState>().g = new[] { characterUI, questUI, handSlot };
+        inventoryButton.GetComponent<changeState>().g = new[] { eqLeft, handSlot };
         var questButton = UI("questButton", hud, 780, 330, 30, 30, typeof(Image), typeof(changeState));
-        questButton.GetComponent<changeState>().g = new[] { characterUI, eqLeft };
+        questButton.GetComponent<changeState>().g = new[] { characterUI };
         var planeText = UI("planeText", hud, 100, 100, 100, 20, typeof(Text));
         var planes = Obj("planeTest", null, typeof(instantietePlanes)).GetComponent<instantietePlanes>();
         planes.g = Prefab("plane", typeof(MeshRenderer));

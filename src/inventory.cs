@@ -79,6 +79,7 @@ public class inventory : MonoBehaviour {
 		case inventoryType.demon_brawler:
 			weapon ww = weaponCreator.getWeapon (-1, 6);
 			ww.enchant =  new fireAura(7);
+			ww.recountStats ();//nazwa z "of flames"
 			cw.selectedWeapon = addItem (ww, 1);
 			addItem (new item(15), Random.Range(1000,10000));
 			break;

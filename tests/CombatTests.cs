@@ -28,8 +28,8 @@ public class CombatTests
         inventory inv = GameObject.Find("me").GetComponent<inventory>();
         int row = -1, col = -1;
         for (int i = 0; i < 6; i++) for (int j = 0; j < 3; j++) if (inv.slots[i, j].held.id == id) { row = i; col = j; }
-        Game.Do("button hud/inventoryButton Change\nbutton canvas/characterUI/eqLeft setActive true\nbutton me setMode 0\nframes 3");
-        Game.Do("at canvas/characterUI/eqLeft/main/row " + row + "/slot " + col + "\ntap\ntap\nframes 3");
+        Game.Do("button hud/inventoryButton Change\nbutton canvas/eqLeft setActive true\nbutton me setMode 0\nframes 3");
+        Game.Do("at canvas/eqLeft/main/row " + row + "/slot " + col + "\ntap\ntap\nframes 3");
         Game.Do("button hud/inventoryButton Change\nbutton me setMode 1\nframes 1");
     }
 

@@ -112,10 +112,14 @@ public static class Program
     /// <summary>What a UI button's click does: METHOD called on the object's components, the way SendMessage does.</summary>
     static void Button(GameObject g, string method, string arg)
     {
-        if (arg == null) { g.SendMessage(method); return; }
         object v = int.TryParse(arg, out int i) ? i : float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f
             : bool.TryParse(arg, out bool b) ? b : (object)arg;
-        g.SendMessage(method, v);
+        try
+        {
+            if (arg == null) g.SendMessage(method);
+            else g.SendMessage(method, v);
+        }
+        catch (Exception e) { Console.Error.WriteLine(e); }
     }
 
     static string N(float f) { return Math.Round(f, 2).ToString(CultureInfo.InvariantCulture); }

@@ -99,7 +99,15 @@ public static class Scene
         return eq;
     }
 
-    /// <summary>A character: the model m8 (colours, weapon, effects) and a hit box child.</summary>
+    /// <summary>The box that taps and blasts find on a character other than the player.</summary>
+    static void Hitbox(GameObject g)
+    {
+        var hit = Obj("hitbox", g, typeof(BoxCollider));
+        hit.GetComponent<BoxCollider>().center = new Vector3(0, -14, 0);
+        hit.GetComponent<BoxCollider>().size = new Vector3(8, 40, 8);
+    }
+
+    /// <summary>A character: the model m8 (colours, weapon, effects).</summary>
     static GameObject Character(GameObject g, float hp, int agility, float bounty, float armor)
     {
         var m8 = Obj("m8", g, typeof(MeshRenderer), typeof(setColor));
@@ -119,9 +127,7 @@ public static class Scene
         Character(g, hp, agility, bounty, armor);
         g.AddComponent<mobLogic>().type = logic;
         g.AddComponent<inventory>().typ = type;
-        var hit = Obj("hitbox", g, typeof(BoxCollider));
-        hit.GetComponent<BoxCollider>().center = new Vector3(0, -14, 0);
-        hit.GetComponent<BoxCollider>().size = new Vector3(8, 40, 8);
+        Hitbox(g);
         return g;
     }
 
@@ -375,6 +381,7 @@ public static class Scene
         var merchantPrefab = Prefab("merchant");
         merchantPrefab.tag = "talk";
         Character(merchantPrefab, 100, 2, 0, 10);
+        Hitbox(merchantPrefab);
         merchantPrefab.AddComponent<mobLogic>().isImportant = true;
         merchantPrefab.AddComponent<dialogable>();
         merchantPrefab.AddComponent<inventory>().typ = inventory.inventoryType.human;

@@ -286,7 +286,6 @@ public static class Scene
         tm.fence1 = MapObject("fence");
         tm.randomGrass1 = MapObject("grass");
         tm.randomStatue1 = MapObject("statue");
-        tm.randomStatue1.AddComponent<spinMeRightRound>().kier = new Vector3(0, 1, 0);
         tm.randomTree1 = new GameObject[6];
         for (int i = 0; i < 6; i++) tm.randomTree1[i] = MapObject("tree_" + i);
         tm.objects1 = new[] { MapObject("houseWall"), MapObject("houseRoof") };
@@ -395,7 +394,8 @@ public static class Scene
         enemy.name = "demon";
         enemy.tag = "enemy";
 
-        var campfire = Obj("campfire", null, typeof(fire), typeof(ParticleSystem), typeof(particleColor));
+        var campfire = Obj("campfire", null, typeof(fire), typeof(ParticleSystem), typeof(particleColor), typeof(spinMeRightRound));
+        campfire.GetComponent<spinMeRightRound>().kier = new Vector3(0, 3, 0);
         campfire.GetComponent<particleColor>().g = Gradient(Color.red, Color.yellow);
         campfire.transform.position = new Vector3(StartX * 8 - 16, 70, StartZ * 8);
 

@@ -122,7 +122,7 @@ class formatowanie : MonoBehaviour {
 				if(type == 1){
 					uint blockSize = 0;
 					uint value = 0;
-					for(int p = j * 1024; p != j * 1024 + 1023; p++){
+					for(int p = j * 1024; p != j * 1024 + 1024; p++){
 						if(blockSize == 0){
 							if(GetNextBits(1) == 1){
 								if(GetNextBits(1) == 1){
@@ -183,8 +183,9 @@ class formatowanie : MonoBehaviour {
 				int p = j * 1024 + 1;
 				uint val = (uint)(v[p - 1] & (1 << i)) >> (i);
 				uint blockSize = 1;
-				while(p < (j + 1) * 1024){
-					uint tmp = (uint)(v[p] & (1 << i)) >> (i);
+				// One step past the block, a value unlike the last closes its final run.
+				while(p <= (j + 1) * 1024){
+					uint tmp = p < (j + 1) * 1024 ? (uint)(v[p] & (1 << i)) >> (i) : 1 - val;
 					// Runs close at a change of value, at the block end or at 255, the largest
 					// 8-bit length.
 					if(tmp != val || p == j * 1024 + 1023 || blockSize == 255){
@@ -230,6 +231,6 @@ class formatowanie : MonoBehaviour {
 		}
 		Debug.Log (mq.Count);
 		// Compares compressed bit count to the raw 32 bits per pixel.
-		return size + " vs " + t.width * t.height * 32;
+		return this.size + " vs " + t.width * t.height * 32;
 	}
 }

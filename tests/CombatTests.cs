@@ -8,7 +8,7 @@ public class CombatTests
     static characterWalking Char(string name) { return GameObject.Find(name).GetComponent<characterWalking>(); }
 
     /// <summary>The bear near the start, slowed so that its blows don't cut short the player's own.</summary>
-    static characterWalking CalmBear()
+    public static characterWalking CalmBear()
     {
         var bear = Char("bear");
         bear.statistics.attackTicks = 1000;

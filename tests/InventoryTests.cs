@@ -70,8 +70,7 @@ public class InventoryTests
         Game.Run(() =>
         {
             Game.Play("frames 20");
-            var bear = GameObject.Find("bear").GetComponent<characterWalking>();
-            bear.statistics.attackTicks = 1000;
+            var bear = CombatTests.CalmBear();
             Game.Do("frames 40");
             bear.statistics.HP = 1;
             Game.Do("at bear\ntap\nframes 40\nbutton me setMode 2\nat bear\ntap\nframes 3");

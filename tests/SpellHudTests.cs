@@ -20,8 +20,7 @@ public class SpellHudTests
         Game.Run(() =>
         {
             Game.Play("frames 20");
-            var bear = GameObject.Find("bear").GetComponent<characterWalking>();
-            bear.statistics.attackTicks = 1000;
+            var bear = CombatTests.CalmBear();
             Game.Do("frames 40\n" + Trace(4, 6));
             Assert.False(GameObject.Find("canvas/castUI"));
             float hp = bear.statistics.HP;

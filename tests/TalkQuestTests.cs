@@ -70,8 +70,7 @@ public class TalkQuestTests
 
             Game.Do("button " + panel + "questEntry(Clone)#3 Set\nframes 1");
             Assert.Equal(new[] { "First Kill <color=green>(0/1)</color>" }, Shown());
-            var bear = GameObject.Find("bear").GetComponent<characterWalking>();
-            bear.statistics.attackTicks = 1000;
+            var bear = CombatTests.CalmBear();
             bear.statistics.HP = 1;
             Game.Do("button me setMode 1\nframes 30\nat bear\ntap\nframes 40");
             Assert.Equal(new[] { "<color=lime>First Kill <color=green>(1/1)</color> </color>", "Slayer <color=green>(0/5)</color>" }, Shown());

@@ -232,7 +232,8 @@ public static class Scene
         globals.mat1 = new Material { name = "marker" };
         globals.mobSpawning1 = true;
 
-        // HUD: XP bar, HP and MP icons, the minimap and the buttons, which Start once globalVariables has found the player.
+        // HUD: XP bar, HP and MP icons, mode icons, the minimap and the panel and quality buttons, which
+        // Start once globalVariables has found the player. Buttons are what the host's button command calls.
         var hud = UI("hud", null, 0, 0, 800, 600);
         hud.transform.localPosition = Vector3.zero;
         var xpText = UI("xpText", hud, 400, 20, 400, 20, typeof(Text));
@@ -249,15 +250,8 @@ public static class Scene
         for (int i = 0; i < 3; i++)
             for (int j = 0; j < 3; j++)
                 map.GetComponent<setPos>().im[i * 3 + j] = UI("tile_" + i + "_" + j, map, (i - 1) * 50, (j - 1) * 50, 50, 50, typeof(RawImage)).GetComponent<RawImage>();
-        UI("zoomButton", hud, 780, 440, 20, 20, typeof(Image));
         for (int m = 0; m < 6; m++)
-        {
-            UI("modeButton_" + m, hud, 780, 40 + m * 30, 30, 30, typeof(Image));
             UI("modeIcon_" + m, hud, 750, 40 + m * 30, 20, 20, typeof(Image), typeof(displayIfMode)).GetComponent<displayIfMode>().m = (characterWalking.Mode)m;
-        }
-        UI("blockButton", hud, 780, 240, 30, 30, typeof(Image));
-        UI("castButton", hud, 780, 270, 30, 30, typeof(Image));
-        UI("pauseButton", hud, 20, 20, 30, 30, typeof(Image));
         UI("qualityButton", hud, 60, 20, 30, 30, typeof(Image), typeof(shadowButton));
         var inventoryButton = UI("inventoryButton", hud, 780, 300, 30, 30, typeof(Image), typeof(changeState));
         inventoryButton.GetComponent<changeState>().g = new[] { eqLeft, handSlot };

@@ -30,11 +30,12 @@ public static class Game
     public static void Run(Action body)
     {
         Exception failed = null;
+        var context = new Fresh();
         var thread = new Thread(() =>
         {
             try
             {
-                Assembly copy = new Fresh().LoadFromAssemblyPath(typeof(Game).Assembly.Location);
+                Assembly copy = context.LoadFromAssemblyPath(typeof(Game).Assembly.Location);
                 Type type = copy.GetType(body.Method.DeclaringType.FullName);
                 MethodInfo m = type.GetMethod(body.Method.Name, BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 m.Invoke(m.IsStatic ? null : type.GetField("<>9").GetValue(null), null);
@@ -43,6 +44,7 @@ public static class Game
         }, 512 * 1024 * 1024);
         thread.Start();
         thread.Join();
+        context.Unload();
         if (failed != null) throw new Exception(failed.GetType().Name + ": " + failed.Message + "\n" + failed.StackTrace + "\nstderr:\n" + Err);
     }
 

@@ -161,7 +161,6 @@ public static class Scene
 
         // The screen: its UI, made before the Starts that look it up and hide it.
         var canvas = UI("canvas", null, 0, 0, 800, 600);
-        canvas.transform.localPosition = Vector3.zero;
         var dialogUI = UI("dialogUI", canvas, 400, 100, 600, 150);
         var textArea = UI("textArea", dialogUI, 0, 0, 600, 150);
         UI("main", textArea, 0, 0, 600, 150, typeof(Text), typeof(dialogHandler));
@@ -170,7 +169,6 @@ public static class Scene
         var questUI = UI("questUI", characterUI, 400, 300, 300, 400, typeof(questHandler), typeof(questListScaler));
         var questName = UI("questName", questUI, 0, 180, 300, 30, typeof(Text), typeof(fontSizeScaleToRect));
         questName.GetComponent<fontSizeScaleToRect>().scale = 0.8f;
-        questName.GetComponent<fontSizeScaleToRect>().rect = (RectTransform)questName.transform;
         var questLore = UI("questLore", questUI, 0, -150, 300, 80, typeof(Text));
         var tasks = UI("tasks", questUI, 0, 0, 300, 150, typeof(objectiveListScaler));
         var questEntry = Prefab("questEntry", typeof(RectTransform), typeof(setQuest));
@@ -215,7 +213,7 @@ public static class Scene
         var loadingText = UI("loadingText", loadingScreen, 0, 40, 400, 30, typeof(Text));
         loadingText.GetComponent<Text>().text = "Loading...";
 
-        // Engine-side helpers.
+        // globalVariables: the floating damage text, slot backgrounds, town pieces and the marker material.
         var floatUp = Prefab("floatUpText", typeof(TextMesh), typeof(floatUpText), typeof(lookAtCam));
         floatUp.GetComponent<floatUpText>().maxTime = 60;
         floatUp.GetComponent<floatUpText>().speed = 0.2f;
@@ -232,10 +230,9 @@ public static class Scene
         globals.mat1 = new Material { name = "marker" };
         globals.mobSpawning1 = true;
 
-        // HUD: XP bar, HP and MP icons, mode icons, the minimap and the panel and quality buttons, which
-        // Start once globalVariables has found the player. Buttons are what the host's button command calls.
+        // HUD: XP bar, HP and MP icons, mode icons, the minimap, the panel and quality buttons and the
+        // plane test; they Start once globalVariables has found the player.
         var hud = UI("hud", null, 0, 0, 800, 600);
-        hud.transform.localPosition = Vector3.zero;
         var xpText = UI("xpText", hud, 400, 20, 400, 20, typeof(Text));
         UI("xpBar", hud, 400, 10, 400, 10, typeof(Image), typeof(xpBarFill)).GetComponent<xpBarFill>().text = xpText.GetComponent<Text>();
         for (int i = 0; i < 10; i++)
@@ -344,7 +341,7 @@ public static class Scene
         var weapon3D = Obj("weapon3D", m8, typeof(weapon3DDisplayer));
         Obj("overlay", weapon3D, typeof(MeshFilter), typeof(MeshRenderer));
         Obj("material", weapon3D, typeof(MeshFilter), typeof(MeshRenderer), typeof(gradientPulse3D));
-        var shadow = Obj("shadow", me, typeof(Projector), typeof(displatIfQuality), typeof(setRot));
+        Obj("shadow", me, typeof(Projector), typeof(displatIfQuality), typeof(setRot));
         var cast = me.AddComponent<spellCasting>();
         cast.castUI = castUI;
         var meteor = Prefab("meteor", typeof(demancia), typeof(MeshRenderer));
@@ -370,7 +367,8 @@ public static class Scene
         for (int i = 0; i < 7; i++) wear.objs[i] = Prefab(pieces[i], typeof(MeshRenderer));
         wear.mats = Materials("cloth", 3);
 
-        // Who stands near the start: a merchant, a bear, a sheep, a chick and a demon tagged "enemy".
+        // Who stands near the start: a merchant, a bear, a sheep and a chick; further off, beyond the
+        // aggressive mobs' reach, a demon tagged "enemy" for the X key.
         var merchantPrefab = Prefab("merchant");
         merchantPrefab.tag = "talk";
         Character(merchantPrefab, 100, 2, 0, 10);

@@ -145,16 +145,25 @@ public class HudTests
     }
 
     [Fact]
-    public void SmallBehaviours()
+    public void AHumanoidWearsSevenPieces()
     {
         Game.Run(() =>
         {
-            Game.Play("frames 20\nkey W 40\nframes 5");
+            Game.Play("frames 2");
             var merchant = GameObject.Find("merchant");
             var pieces = merchant.transform.Cast<Transform>().Where(t => t.GetComponent<MeshRenderer>() != null && t.name != "m8").ToList();
             Assert.Equal(new[] { "head(Clone)", "torso(Clone)", "leftArm(Clone)", "rightArm(Clone)", "leftLeg(Clone)", "rightLeg(Clone)", "cape(Clone)" }, pieces.Select(t => t.name));
             Assert.All(pieces, t => Assert.Equal("cloth_0", t.GetComponent<MeshRenderer>().material.name));
 
+        });
+    }
+
+    [Fact]
+    public void SmallBehaviours()
+    {
+        Game.Run(() =>
+        {
+            Game.Play("frames 20\nkey W 40\nframes 5");
             // The floor under the player, inside the house, shows its occupied state.
             var floor = terrainMaker.loadedBlocks[40 * 1000 + 41].transform.Cast<Transform>().First(t => t.name == "floor(Clone)");
             Assert.True(floor.Find("occupied").gameObject.activeSelf);

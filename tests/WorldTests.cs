@@ -100,3 +100,47 @@ public class RuleTests
         Assert.Equal(5, c.Randomrange(3, 3, 7, 3, 1));
     }
 }
+
+public class ObjectiveRuleTests
+{
+    static GameObject Click() { return new GameObject("objective", typeof(RectTransform), typeof(UnityEngine.UI.Text)); }
+
+    [Fact]
+    public void StatsKeepTheirShareOfANewMaximum()
+    {
+        var s = new characterWalking.CurrentStatistics();
+        s.maxHP = 80;
+        Assert.Equal(80, s.HP);
+        s.HP = 20;
+        s.maxHP = 160;
+        Assert.Equal(40, s.HP, 3);
+    }
+
+    [Fact]
+    public void TasksFailBeforeTheyFinishAndStayDone()
+    {
+        Game.Run(() =>
+        {
+            questHandler.taskListParent = new GameObject("tasks", typeof(RectTransform));
+            questHandler.questUIParent = new GameObject("quests", typeof(RectTransform));
+            questHandler.questName = questHandler.questLore = Click();
+            var questUI = new GameObject("quest", typeof(RectTransform));
+            new GameObject("quest", typeof(RectTransform), typeof(UnityEngine.UI.Text)).transform.SetParent(questUI.transform);
+            var q = new Quest(questUI, "q");
+            var both = new EventTask(Click(), q, 1, "both", "", "F", "W");
+            var later = new EventTask(Click(), q, 2, "later", "", string.Empty, "W", 1, 2);
+            q.addEdge(1, 2);
+            q.OnActivate();
+            q.UpdateQuest();
+            Log.LogEvent("F");
+            Log.LogEvent("W");
+            q.UpdateQuest();
+            Assert.Equal(Objective.ObjectiveState.Failed, both.state);
+            // A failed input never opens the objective that waits for it.
+            Assert.Equal(Objective.ObjectiveState.Inactive, later.state);
+            Log.ClearEvents();
+            q.UpdateQuest();
+            Assert.Equal(Objective.ObjectiveState.Failed, both.state);
+        });
+    }
+}

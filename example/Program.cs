@@ -13,8 +13,8 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        // mainTerrain's road walk recurses about 10,000 calls deep.
-        var t = new Thread(() => Run(Console.In, Console.Out), 512 * 1024 * 1024);
+        // The game runs on a stack of 1 MB, as Unity's main thread has on Windows.
+        var t = new Thread(() => Run(Console.In, Console.Out), 1024 * 1024);
         t.Start();
         t.Join();
     }

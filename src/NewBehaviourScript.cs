@@ -37,10 +37,11 @@ public class instantietePlanes : MonoBehaviour
 
     /// <summary>
     /// Slots are filled from index 1 upward, so gs[1..il] hold live planes and slot 0 stays empty;
-    /// each plane is placed at z equal to its index.
+    /// each plane is placed at z equal to its index. A full array doubles.
     /// </summary>
     public void AddPlane() {
         il++;
+        if (il == gs.Length) System.Array.Resize(ref gs, gs.Length * 2);
         gs[il]=Instantiate(g, new Vector3(0, 0, il), Quaternion.Euler(-90, 0,0));
     }
     /// <summary>

@@ -100,7 +100,7 @@ public class terrainLoader : MonoBehaviour
 		Debug.Log (worldDir);
 	}
 	/// <summary>
-	/// Turns the 4 bytes of an int into chars one to one, for ASCII output.
+	/// Turns the 4 bytes of an int into chars one to one, for Latin-1 output (one byte a char).
 	/// </summary>
 	private static char[] itb(int n)
 	{
@@ -116,7 +116,7 @@ public class terrainLoader : MonoBehaviour
 
 		// A file is written only the first time; later saves never overwrite it.
 		if (!File.Exists(worldDir + "/C" + c.cx+"_"+c.cz+".cq")) { 
-			StreamWriter w = new StreamWriter(worldDir + "/C" + c.cx+"_"+c.cz+".cq", false, Encoding.ASCII);
+			StreamWriter w = new StreamWriter(worldDir + "/C" + c.cx+"_"+c.cz+".cq", false, Encoding.GetEncoding(28591));
 			w.Write(itb(c.cx));
 			w.Write(itb(c.cz));
 			w.Flush ();

@@ -676,7 +676,8 @@ public class characterWalking : MonoBehaviour
         u.GetComponent<TextMesh>().color = Color.green;
     }
     /// <summary>
-    /// -1 means alive. Any other value counts down to 0, at which point death is resolved.
+    /// -1 means alive. Any other value counts down to 0, at which point death is resolved once and
+    /// it becomes -2.
     /// </summary>
     public int dieTicks = -1;
     private void FixedUpdate()
@@ -748,6 +749,7 @@ public class characterWalking : MonoBehaviour
                     dieRot += 5f;
                 if (dieTicks == 0)
                 {
+                    dieTicks = -2;
                     terrainMaker.setEntity(this.characterX, this.characterZ, null);
 
                     if (isPlayer)

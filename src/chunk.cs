@@ -272,6 +272,8 @@ public class chunk
                         break;
                 }
             }
+            sr.Close();
+            f.Close();
             return true;
         }
         return false;
@@ -495,7 +497,7 @@ public class chunk
                 int w = seedR.Next() % 60 +mdp, h = seedR.Next() % 60 + mdp;
                 // The town rectangle starts at 10 or more and is 40..99 cells wide and high. It is
                 // bounded by a two-cell ring road, and handle fills the interior inside that ring.
-                int ww = seedR.Next() & (108 - w + 10), hh = seedR.Next() % (108 - h) + 10;
+                int ww = seedR.Next() % (108 - w) + 10, hh = seedR.Next() % (108 - h) + 10;
                 w += ww;h += hh;
                 w--; h--;
                 for (int i = ww; i <= w; i++)
@@ -772,7 +774,7 @@ public class chunk
         x += cx * 128;
         z += cz * 128;
         if (max < min) { max += (min - max) / 2f; min = max; }
-        long mi = (long)min * 10003, ma = (long)max * 10003;
+        long mi = (long)(min * 10003.0), ma = (long)(max * 10003.0);
         // Overflowing long products wrap around. Mathf.Abs works through float, so c is
         // approximate, but it comes out the same on every run.
         long c = (long)Mathf.Abs((x + 97543) * (z + 73234) * seed % 1000000009 + (x + 3143) * (z + 5725) * (seed * seed % 1000000007) % 1000000009);

@@ -11,6 +11,8 @@ public class fixedTargetProjectile : MonoBehaviour {
 	public float damage;//damage
 	void FixedUpdate () {
 		if (!globalVariables.paused) {
+			// A target destroyed in flight (removed far off or unloaded) ends the projectile.
+			if (!target) { Destroy (gameObject); return; }
 			Vector3 dist = target.position - transform.position;//przesunięcie w stronę celu
 			if (dist.magnitude < radius) {//atak
 				// The hit deals magic damage and adds effect 3 for 240 ticks at one sixth of the

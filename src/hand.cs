@@ -84,10 +84,9 @@ public class hand : MonoBehaviour {
 				held.held = inHand.held;
 				hover.held = inHand.held;
 				inHand.held = item.nullItem;
-				// inHand.held is already nullItem here, so maxStack is nullItem's, not the dropped
-				// item's.
-				held.count = hover.count + inHand.count - inHand.held.maxStack;
-				hover.count = inHand.held.maxStack;
+				// The limit is the dropped item's, which hover now holds.
+				held.count = hover.count + inHand.count - hover.held.maxStack;
+				hover.count = hover.held.maxStack;
 				inHand.count = 0;
 			} else {
 				hover.held = inHand.held;

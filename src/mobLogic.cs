@@ -66,9 +66,9 @@ public class mobLogic : MonoBehaviour {
 				// yields 0 to 14.
 				targetX = walk.characterX-7+Random.Range(0, 15);
 				targetZ = walk.characterZ-7+Random.Range(0, 15);
-				// Retries until a reachable target is found; this never ends if no tile within
-				// range can be reached.
-				while(pathfinder.findNext(walk.characterX, walk.characterZ, targetX, targetZ).e1==-1)
+				// Retries until a reachable target is found, at most once for each of the 225 tiles
+				// in range; with none reachable it steps at random below.
+				for(int tries = 0; tries < 225 && pathfinder.findNext(walk.characterX, walk.characterZ, targetX, targetZ).e1==-1; tries++)
 				{
 					targetX = walk.characterX-7+Random.Range(0, 15);
 					targetZ = walk.characterZ-7+Random.Range(0, 15);
@@ -93,7 +93,7 @@ public class mobLogic : MonoBehaviour {
 			{
 				targetX = walk.characterX-7+Random.Range(0, 15);
 				targetZ = walk.characterZ-7+Random.Range(0, 15);
-				while(pathfinder.findNext(walk.characterX, walk.characterZ, targetX, targetZ).e1==-1)
+				for(int tries = 0; tries < 225 && pathfinder.findNext(walk.characterX, walk.characterZ, targetX, targetZ).e1==-1; tries++)
 				{
 					targetX = walk.characterX-7+Random.Range(0, 15);
 					targetZ = walk.characterZ-7+Random.Range(0, 15);

@@ -22,9 +22,9 @@ public class setPos : MonoBehaviour {
 			// This is floor division by 128, since integer division rounds toward zero for
 			// negative values.
 			int ax = player.characterX/128, az = player.characterZ/128;
-			if(player.characterX<0)
+			if(player.characterX%128<0)
 				ax--;
-			if(player.characterZ<0)
+			if(player.characterZ%128<0)
 				az--;
 			// The 3 by 3 map tiles are rebuilt only when the player moves into another 128-tile
 			// chunk.

@@ -172,7 +172,11 @@ public class mainTerrain : MonoBehaviour {
         av=new bool[mapsize,mapsize];
         road=new int[mapsize,mapsize,4];
 
-        genRoads(mapsize-2,mapsize-2);
+        // The road walk recurses up to once a tile, deeper than a main thread's stack holds, so it
+        // runs on a thread with a stack of its own.
+        System.Threading.Thread roads = new System.Threading.Thread(() => genRoads(mapsize-2,mapsize-2), 64 * 1024 * 1024);
+        roads.Start();
+        roads.Join();
 
 
         shore=new List<sine>();

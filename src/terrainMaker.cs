@@ -188,9 +188,9 @@ public class terrainMaker : MonoBehaviour
             }
         }
 
-        loadedBlocks[(xn + xn1 * 128) * 1000 + zn + zn1 * 128] = go;
-        // Set after the new key, so nothing is lost when both keys are equal.
+        // Cleared before the new key is set, so nothing is lost when both keys are equal.
         loadedBlocks[(xp + xp1 * 128) * 1000 + zp + zp1 * 128] = null;
+        loadedBlocks[(xn + xn1 * 128) * 1000 + zn + zn1 * 128] = go;
         // The ground mesh is hidden while the visible level is negative.
         go.GetComponent<Renderer>().enabled = newMaxH >= 0;
     }
@@ -269,8 +269,7 @@ public class terrainMaker : MonoBehaviour
             }
             else
             {
-                // Unlike load and reuse, this branch also shows objects with negative h.
-                t.gameObject.SetActive(t.GetComponent<objectInfo>().h <= maxH);
+                t.gameObject.SetActive(t.GetComponent<objectInfo>().h <= maxH && !(t.GetComponent<objectInfo>().h < 0));
             }
         }
     }

@@ -28,9 +28,11 @@ public class weapon3DDisplayer : MonoBehaviour {
 				over.GetComponent<MeshFilter>().sharedMesh = Resources.Load<Mesh>(itemHandler.names1[w.id] + "_overlay_3d");
 				mat.GetComponent<MeshFilter>().sharedMesh = Resources.Load<Mesh>(itemHandler.names1[w.id] + "_material_3d");
 				// New material instances keep the colour change off the shared
-				// globalVariables.mat.
+				// globalVariables.mat; the ones they replace are destroyed.
+				Destroy(over.GetComponent<MeshRenderer>().material);
 				over.GetComponent<MeshRenderer>().material = new Material(globalVariables.mat);
 				over.GetComponent<MeshRenderer>().material.SetColor("_Color", new Color(1, 0.7f, 0));
+				Destroy(mat.GetComponent<MeshRenderer>().material);
 				mat.GetComponent<MeshRenderer>().material = new Material(globalVariables.mat);
 				mat.GetComponent<MeshRenderer>().material.SetColor("_Color", w.material.color);
 				// Without an enchant the gradient stays static at the material colour.

@@ -21,7 +21,12 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
+            get
+            {
+                // As in Unity, a destroyed object's transform can't be read.
+                if (destroyed) throw new MissingReferenceException("The Transform of " + gameObject.name + " has been destroyed but is still read.");
+                return parentT == null ? localPosition : parentT.TransformPoint(localPosition);
+            }
             set { localPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
         }
         public Quaternion rotation

@@ -73,9 +73,14 @@ public class CombatTests
         {
             Game.Play("frames 60\nbutton me block");
             var bear = Char("bear");
+            // From the north, so the defender turns to face +z.
+            terrainMaker.setEntity(bear.characterX, bear.characterZ, null);
+            bear.characterX = bear.pcX = Scene.StartX;
+            bear.characterZ = bear.pcZ = Scene.StartZ + 1;
             bear.setAttack(Game.Player.gameObject);
             Game.Do("frames 25");
             Assert.Equal(Game.Player.statistics.maxHP, Game.Player.statistics.HP);
+            Assert.Equal(270, Game.Player.m8.transform.rotation.eulerAngles.y, 1);
             Assert.True(HasEffect(bear, 1));
             Assert.True(HasEffect(Game.Player, 0));
             Game.Do("frames 40");
@@ -101,6 +106,16 @@ public class CombatTests
             hp = bear.statistics.HP;
             Game.Do("frames 61");
             Assert.True(bear.statistics.HP < hp);
+
+            // A target removed in flight ends the projectile.
+            Game.Do("at bear\ntap");
+            for (int i = 0; i < 30 && !GameObject.Find("homing(Clone)"); i++) Game.Do("frames 1");
+            bear.transform.position = new Vector3(5000, 0, 5000);
+            bear.isMoving = 0;
+            Game.Do("frames 5");
+            Assert.False(GameObject.Find("bear"));
+            Assert.False(GameObject.Find("homing(Clone)"));
+            Assert.Equal("", Game.Err.ToString());
         });
     }
 
@@ -121,6 +136,12 @@ public class CombatTests
             Assert.Equal("<color=lime>You are now level 1.</color>", GameObject.Find("canvas/messanger/text").GetComponent<Text>().text);
             Game.Do("frames 50");
             Assert.Equal(20, Game.Player.statistics.XP);
+
+            // The body's cell stays free for whoever steps onto it.
+            int x = bear.characterX, z = bear.characterZ, px = Game.Player.characterX, pz = Game.Player.characterZ;
+            Game.Do("key " + (x > px ? "D" : x < px ? "A" : z > pz ? "W" : "S") + " 1\nframes 20");
+            Assert.Equal((x, z), (Game.Player.characterX, Game.Player.characterZ));
+            Assert.Same(Game.Player.gameObject, terrainMaker.entity(x, z));
         });
     }
 

@@ -10,7 +10,7 @@ using Xunit;
 
 /// <summary>
 /// Runs a test's body as example/ runs the game: in a load context of its own, so the game's statics
-/// start afresh, on a thread whose stack holds mainTerrain's road walk.
+/// start afresh, on a thread with the 1 MB stack of Unity's main thread on Windows.
 /// </summary>
 public static class Game
 {
@@ -41,7 +41,7 @@ public static class Game
                 m.Invoke(m.IsStatic ? null : type.GetField("<>9").GetValue(null), null);
             }
             catch (TargetInvocationException e) { failed = e.InnerException; }
-        }, 512 * 1024 * 1024);
+        }, 1024 * 1024);
         thread.Start();
         thread.Join();
         context.Unload();

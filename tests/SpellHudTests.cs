@@ -111,7 +111,9 @@ public class HudTests
             Texture2D original = codec.t1;
             MethodInfo pack = typeof(formatowanie).GetMethod("GetIntColor", BindingFlags.NonPublic | BindingFlags.Instance);
             Game.Do("key F");
-            Assert.Matches("\\n\\d+ vs 38400\\n", Game.Out.ToString());
+            // The compressed bit count, not the pixel count.
+            object bits = typeof(formatowanie).GetField("size", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(codec);
+            Assert.Contains("\n" + bits + " vs 38400\n", Game.Out.ToString());
             Assert.NotSame(original, codec.t1);
             for (int x = 0; x < 40; x++)
                 for (int y = 0; y < 30; y++)
@@ -130,6 +132,10 @@ public class HudTests
             Game.Do("button planeTest RemovePlane\nframes 1");
             Assert.Equal(1, GameObject.Find("plane(Clone)").transform.position.z);
             Assert.StartsWith("1 ", GameObject.Find("hud/planeText").GetComponent<Text>().text);
+            // Past the first thousand the count goes on, and the newest still goes first.
+            Game.Do(string.Concat(Enumerable.Repeat("button planeTest AddPlane\n", 999)) + "button planeTest RemovePlane\nframes 1");
+            Assert.StartsWith("999 ", GameObject.Find("hud/planeText").GetComponent<Text>().text);
+            Assert.Equal("", Game.Err.ToString());
         });
     }
 

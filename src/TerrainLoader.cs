@@ -116,7 +116,7 @@ public class terrainLoader : MonoBehaviour
 
 		// A file is written only the first time; later saves never overwrite it.
 		if (!File.Exists(worldDir + "/C" + c.cx+"_"+c.cz+".cq")) { 
-			StreamWriter w = new StreamWriter(worldDir + "/C" + c.cx+"_"+c.cz+".cq", false, Encoding.GetEncoding(28591));
+			StreamWriter w = new StreamWriter(worldDir + "/C" + c.cx+"_"+c.cz+".cq", false, Encoding.Latin1);
 			w.Write(itb(c.cx));
 			w.Write(itb(c.cz));
 			w.Flush ();

@@ -296,7 +296,7 @@ public class chunk
                         // Each point lies inside its own chunk's 128x128 square (Next() & 127
                         // gives 0..127), is given one of six biomes, and gets a base influence of
                         // 200..299.
-                        bps.Add(new BiomePoint(new Vector2((sr.Next() & 127) + (cx + i) * 128, (sr.Next() & 127) + (cz + j) * 128), sr.Next() % 6, sr.Next() % 100+200));
+                        bps.Add(new BiomePoint(new Vector2((sr.Next() & 127) + (cx + i) * size, (sr.Next() & 127) + (cz + j) * size), sr.Next() % 6, sr.Next() % 100+200));
                         // The influence is scaled by a per-biome factor. A larger influence
                         // multiplies the squared distance, so that biome claims less ground.
                         bps[bps.Count - 1].influence*= terrainMaker.influence[bps[bps.Count - 1].biome];
@@ -356,12 +356,12 @@ public class chunk
             if (mainTerrain.road[100 + cx, 100 + cz,0] != -1)
             {
                 int k = mainTerrain.road[100 + cx, 100 + cz,0];
-                for (int i = p; i <= 128; i++)
+                for (int i = p; i <= size; i++)
                 {
                     // This interpolates linearly from (p,q) to (128,k). For example, with p=60,
                     // q=70 and k=100, i=94 gives j = 70 + 30*34/68 = 85. The road is three cells
                     // wide, j-1..j+1.
-                    int j = (int)(q + (k - q) * ((float)(i - p) / (128 - p)));
+                    int j = (int)(q + (k - q) * ((float)(i - p) / (size - p)));
                     for (int iii = j - 1; iii <= j + 1; iii++)
                     {
                         color[i, iii] = 8;
@@ -380,9 +380,9 @@ public class chunk
             if (mainTerrain.road[100 + cx, 100 + cz,1] != -1)
             {
                 int k = mainTerrain.road[100 + cx, 100 + cz,1];
-                for (int i = q; i <= 128; i++)
+                for (int i = q; i <= size; i++)
                 {
-                    int j = (int)(p + (k - p) * ((float)(i - q) / (128 - q)));
+                    int j = (int)(p + (k - p) * ((float)(i - q) / (size - q)));
                     for (int iii = j - 1; iii <= j + 1; iii++)
                     {
                         color[iii, i] = 8;
@@ -756,8 +756,8 @@ public class chunk
     }
     void redrawMap()
     {
-        for (int i = 0; i < 128; i++)
-            for (int j = 0; j < 128; j++)
+        for (int i = 0; i < size; i++)
+            for (int j = 0; j < size; j++)
             {
                 map.SetPixel(i, j, mainTerrain.colors2[color[i, j]]);
             }
@@ -771,8 +771,8 @@ public class chunk
     public float Randomrange(long x, long z, float min, float max, int data)
     {
 
-        x += cx * 128;
-        z += cz * 128;
+        x += cx * size;
+        z += cz * size;
         if (max < min) { max += (min - max) / 2f; min = max; }
         long mi = (long)(min * 10003.0), ma = (long)(max * 10003.0);
         // Overflowing long products wrap around. Mathf.Abs works through float, so c is
@@ -825,7 +825,7 @@ public class chunk
     /// </summary>
     public chunk(int xc, int zc, int seed1)
     {
-        map = new Texture2D(128, 128);
+        map = new Texture2D(size, size);
         map.name = "minimap"+xc+'_'+zc;
         map.filterMode = FilterMode.Point;
         built = 0;

@@ -34,7 +34,7 @@ public class spellCasting : MonoBehaviour {
         // Rune centres sit evenly on a circle of radius 0.75 in normalised UI units, 45 degrees
         // apart.
         for (float j = 0; j < en; j++) {
-            positions[(int)j] = new Vector3(Mathf.Cos(j / en * 2 * 3.1415927f), Mathf.Sin(j / en * 2 * 3.1415927f), 0) * 0.75f;
+            positions[(int)j] = new Vector3(Mathf.Cos(j / en * 2 * Mathf.PI), Mathf.Sin(j / en * 2 * Mathf.PI), 0) * 0.75f;
         }
     }
     public void startCasting() {

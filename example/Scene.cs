@@ -133,7 +133,7 @@ public static class Scene
 
     static GameObject Place(GameObject prefab, int x, int z)
     {
-        var g = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        var g = UnityEngine.Object.Instantiate(prefab);
         g.GetComponent<characterWalking>().characterX = x;
         g.GetComponent<characterWalking>().characterZ = z;
         return g;

@@ -243,7 +243,7 @@ public class characterWalking : MonoBehaviour
                         avrot = rot;
                         // Doubling the per-tick step makes the turn toward the speaker finish in
                         // half of attackTicks.
-                        tckrot = (odlRot(pvrot, avrot) / this.statistics.attackTicks) * 2; ;
+                        tckrot = (odlRot(pvrot, avrot) / this.statistics.attackTicks) * 2;
                         mode = Mode.dialog;
                         dialogUI.SetActive(true);
                         dialogUI.transform.Find("Text").GetComponent<dialogHandler>().startTalk(whom.GetComponent<dialogable>());
@@ -302,7 +302,7 @@ public class characterWalking : MonoBehaviour
         var t = m8.transform.Find("effect_" + num.ToString()+"(Clone)");
         if(t==null)
         {
-            var b = (GameObject)Instantiate(statusEffects.go[num], m8.transform.position + new Vector3(0, 10, 0), this.transform.rotation);
+            var b = Instantiate(statusEffects.go[num], m8.transform.position + new Vector3(0, 10, 0), this.transform.rotation);
             b.GetComponent<destroyAfter>().left = tiem;
             b.GetComponent<effect>().AddEffect(strength);
             b.transform.parent = m8.transform;
@@ -357,7 +357,7 @@ public class characterWalking : MonoBehaviour
                 break;
         }
         statistics.HP = Mathf.Clamp(statistics.HP - dmg, 0, statistics.maxHP);
-        var u = (GameObject)Instantiate(globalVariables.floatUpText, this.transform.position + new Vector3(0, 14, 0), Quaternion.Euler(0, 0, 0));
+        var u = Instantiate(globalVariables.floatUpText, this.transform.position + new Vector3(0, 14, 0), Quaternion.Euler(0, 0, 0));
         u.GetComponent<TextMesh>().text = "-" + ((int)dmg).ToString();
         u.transform.parent = this.transform;
         u.GetComponent<TextMesh>().color = Color.red;
@@ -374,7 +374,7 @@ public class characterWalking : MonoBehaviour
         var rot = -Mathf.Atan2(angle.y, angle.x) * 180 / Mathf.PI;
         pvrot = this.charRot * -90;
         avrot = rot;
-        tckrot = (odlRot(pvrot, avrot) / this.statistics.attackTicks) * 2; ;
+        tckrot = (odlRot(pvrot, avrot) / this.statistics.attackTicks) * 2;
         mode = Mode.dialog;
         return true;
     }
@@ -454,7 +454,7 @@ public class characterWalking : MonoBehaviour
                                         var rot = -Mathf.Atan2(angle.y, angle.x) * 180 / Mathf.PI;
                                         pvrot = this.charRot * -90;
                                         avrot = rot;
-                                        tckrot = (odlRot(pvrot, avrot) / this.statistics.attackTicks) * 2; ;
+                                        tckrot = (odlRot(pvrot, avrot) / this.statistics.attackTicks) * 2;
                                         mode = Mode.dialog;
                                         dialogUI.SetActive(true);
                                         dialogUI.transform.Find("textArea/main").GetComponent<dialogHandler>().startTalk(whom.GetComponent<dialogable>());
@@ -670,7 +670,7 @@ public class characterWalking : MonoBehaviour
     public void getHealed(GameObject g,float amount)
     {
         statistics.HP =Mathf.Clamp( statistics.HP + amount, 0, statistics.maxHP);
-        var u = (GameObject)Instantiate(globalVariables.floatUpText, this.transform.position + new Vector3(0, 14, 0), Quaternion.Euler(0, 0, 0));
+        var u = Instantiate(globalVariables.floatUpText, this.transform.position + new Vector3(0, 14, 0), Quaternion.Euler(0, 0, 0));
         u.GetComponent<TextMesh>().text = "+" + ((int)amount).ToString();
         u.transform.parent = this.transform;
         u.GetComponent<TextMesh>().color = Color.green;
@@ -965,7 +965,7 @@ public class characterWalking : MonoBehaviour
         pvrot = avrot;
         charRot = nearestRot(pvrot);
         avrot = charRot * -90;
-        tckrot = (odlRot(pvrot, avrot) / this.statistics.attackTicks) * 2; ;
+        tckrot = (odlRot(pvrot, avrot) / this.statistics.attackTicks) * 2;
 
     }
     /// <summary>
@@ -982,7 +982,7 @@ public class characterWalking : MonoBehaviour
         w84attack = true;
         pvrot = this.charRot * -90;
         avrot = rot;
-        tckrot = (odlRot(pvrot, avrot) / this.statistics.attackTicks) * 2; ;
+        tckrot = (odlRot(pvrot, avrot) / this.statistics.attackTicks) * 2;
     }
     public void rotate(int r)
     {

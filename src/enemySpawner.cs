@@ -25,7 +25,7 @@ public class enemySpawner : MonoBehaviour {
 		if(Random.Range(0,300) == 0 && mobNumber < maxMobs && terrainMaker.biom(x,z) != 6){
 			mobNumber++;
 			int a = Random.Range(0, mx);
-			GameObject g = (GameObject)MonoBehaviour.Instantiate (mobs [a]);
+			GameObject g = MonoBehaviour.Instantiate (mobs [a]);
 			g.GetComponent<characterWalking> ().characterX = x;
 			g.GetComponent<characterWalking> ().characterZ = z;
 		}

@@ -149,9 +149,7 @@ class formatowanie : MonoBehaviour {
 				}
 			}
 		}
-		int tmp = 0;
 		for(int i = 0; i < size; i++){
-			tmp++;
 			texOut.SetPixel(i % texOut.width, i / texOut.width, ColorFromInt(v[i]));
 		}
 		texOut.Apply ();
@@ -159,7 +157,6 @@ class formatowanie : MonoBehaviour {
 	}
 	
 	string EncodeToFormat(Texture2D t){
-		string o = string.Empty;
 		Push(32, (uint)t.width);
 		Push(32, (uint)t.height);
 		Push(8, 8); //red, currently 8 bits per channel are supported.

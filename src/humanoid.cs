@@ -11,7 +11,7 @@ public class humanoid : MonoBehaviour {
 		if (obj [num] != null)
 			Destroy (obj [num]);
 		// The prefab index is num, not prfab; prfab is only recorded in nowSet.
-		obj [num] = (GameObject)Instantiate(wh.objs[num], transform.position, transform.rotation);
+		obj [num] = Instantiate(wh.objs[num], transform.position, transform.rotation);
 		obj [num].GetComponent<Renderer> ().material = wh.mats [mat];
 		obj [num].transform.parent = gameObject.transform;
 		nowSet [num] = prfab;

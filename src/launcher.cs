@@ -9,8 +9,7 @@ public class launcher : MonoBehaviour {
 	
 	}
 	public GameObject launch(){
-		GameObject g = (GameObject)Instantiate (projectile, transform.position, transform.rotation);
-		return g;
+		return Instantiate (projectile, transform.position, transform.rotation);
 	}
 	void Update () {
 		if (Input.GetKeyDown (KeyCode.LeftShift))

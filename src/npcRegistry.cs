@@ -25,7 +25,7 @@ public class npcRegistry : MonoBehaviour {
 		// The seed is derived from position, e.g. x 2, z 5 gives 2479, so one place always gives
 		// the same sequence.
 		SeedRandomer s = new SeedRandomer(x * 1237 + z);
-		GameObject human = Instantiate(reg.humanoidPrefab) as GameObject;
+		GameObject human = Instantiate(reg.humanoidPrefab);
 		human.GetComponent<characterWalking>().characterX = x;
 		human.GetComponent<characterWalking>().characterZ = z;
 

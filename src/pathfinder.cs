@@ -27,7 +27,6 @@ public class pathfinder : MonoBehaviour {
 	
 	public static pair findNext(int x1, int z1, int x2, int z2)
 	{
-		float t=Time.time;
 		posibru.Clear();
 		
 		// Every cell starts at 1000000, which stands for unreached.
@@ -100,7 +99,6 @@ public class pathfinder : MonoBehaviour {
 		if(posibru.Count == 0)
 			return new pair(-1, -1);
 		
-		t=Time.time-t;
 		// Picks at random among equally short moves and returns that direction with the start's
 		// distance to the target.
 		return new pair(posibru[Random.Range(0, posibru.Count)], drva);

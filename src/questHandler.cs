@@ -21,14 +21,12 @@ public class questHandler : MonoBehaviour {
 	
 	GameObject createNewQuestUI()
 	{
-		GameObject q = Instantiate(basicQuestUI) as GameObject;
-		return q;
+		return Instantiate(basicQuestUI);
 	}
 	
 	GameObject nextTask()
 	{
-		GameObject q = Instantiate(basicObjectiveClickObj) as GameObject;
-		return q;
+		return Instantiate(basicObjectiveClickObj);
 	}
 	
 	void Start()
@@ -45,29 +43,28 @@ public class questHandler : MonoBehaviour {
 		// Test quest: objective 3 depends on 1, and objective 2 has no links.
 		Quest next = new Quest(createNewQuestUI(), "Test Quest");
 		quests.Add(1, next);
-		// The constructors add themselves to the quest under the given id, so e and it are never
-		// read.
-		Task e = new Task(nextTask(), next, 1, "Random", "some text");
-		e = new Task(nextTask(), next, 2, "Another one", "This text is longer because it is to show how much text can fit in space i declared for lore.");
-		e = new Task(nextTask(), next, 3, "Fail", "You shall not see this...");
+		// The constructors add themselves to the quest under the given id.
+		new Task(nextTask(), next, 1, "Random", "some text");
+		new Task(nextTask(), next, 2, "Another one", "This text is longer because it is to show how much text can fit in space i declared for lore.");
+		new Task(nextTask(), next, 3, "Fail", "You shall not see this...");
 		next.addEdge(1, 3);
 		next.OnActivate();
 		
 		next = new Quest(createNewQuestUI(), "Getting full");
 		quests.Add(2, next);
-		e = new EventTask(nextTask(), next, 1, "Eat Meat", "Just a double click away...", string.Empty, "UI_14", 1, 2);
+		new EventTask(nextTask(), next, 1, "Eat Meat", "Just a double click away...", string.Empty, "UI_14", 1, 2);
 		// Eating meat comes only after holding item 14 in the inventory.
-		HasItemState it = new HasItemState(nextTask(), next, 2, "Hungry man", "Get some meat to your inventory.", new item(14), 1);
+		new HasItemState(nextTask(), next, 2, "Hungry man", "Get some meat to your inventory.", new item(14), 1);
 		next.addEdge(2, 1);
 		next.OnActivate();
 		
 		next = new Quest(createNewQuestUI(), "Rampage");
 		quests.Add(3, next);
 		// A chain of kill objectives where each one unlocks after the one before it.
-		e = new EventTask(nextTask(), next, 1, "First Kill", "Slay one enemy.", string.Empty, "SL", 1, 1);
-		e = new EventTask(nextTask(), next, 2, "Slayer", "Slay 5 more enemys.", string.Empty, "SL", 1, 5);
-		e = new EventTask(nextTask(), next, 3, "Rampage", "Slay 25 more enemys.", string.Empty, "SL", 1, 25);
-		e = new EventTask(nextTask(), next, 4, "Mad hunter", "Slay 100 more enemys.", string.Empty, "SL", 1, 100);
+		new EventTask(nextTask(), next, 1, "First Kill", "Slay one enemy.", string.Empty, "SL", 1, 1);
+		new EventTask(nextTask(), next, 2, "Slayer", "Slay 5 more enemys.", string.Empty, "SL", 1, 5);
+		new EventTask(nextTask(), next, 3, "Rampage", "Slay 25 more enemys.", string.Empty, "SL", 1, 25);
+		new EventTask(nextTask(), next, 4, "Mad hunter", "Slay 100 more enemys.", string.Empty, "SL", 1, 100);
 		next.addEdge(1, 2);
 		next.addEdge(2, 3);
 		next.addEdge(3, 4);

@@ -104,7 +104,7 @@ public class spellCasting : MonoBehaviour {
                     if (info != null) {
                         // Spawned 100 units above the tapped block's ground height; blocks are 8
                         // units wide.
-                        GameObject o = Instantiate(spellObjs[0], new Vector3(info.x * 8, terrainMaker.getH(info.x, info.z) + 100, info.z * 8), spellObjs[0].transform.rotation) as GameObject;
+                        GameObject o = Instantiate(spellObjs[0], new Vector3(info.x * 8, terrainMaker.getH(info.x, info.z) + 100, info.z * 8), spellObjs[0].transform.rotation);
                         o.GetComponent<demancia>().setVars(caster.gameObject, info.x, info.z);
                     }
                 }
@@ -117,7 +117,7 @@ public class spellCasting : MonoBehaviour {
                         if (!(t == null)) {
                             // Homing spell: MP is spent only when the tap finds a target.
                             caster.statistics.MP--;
-                            GameObject o = Instantiate(spellObjs[1], transform.position, transform.rotation) as GameObject;
+                            GameObject o = Instantiate(spellObjs[1], transform.position, transform.rotation);
                             o.GetComponent<fixedTargetProjectile>().target = t.transform;
                             o.GetComponent<fixedTargetProjectile>().cw = caster;
                         }

@@ -168,7 +168,7 @@ public class terrainMaker : MonoBehaviour
 
                 // Objects with a negative h ignore their stored position and sit at the chunk
                 // origin at height h*12.
-                GameObject go1 = Instantiate(o.g, (o.h < 0) ? new Vector3(xn1 * 1024, o.h * perlevel, zn1 * 1024) : o.v + new Vector3(xn1 * 1024, o.h * perlevel, zn1 * 1024), o.q) as GameObject;
+                GameObject go1 = Instantiate(o.g, (o.h < 0) ? new Vector3(xn1 * 1024, o.h * perlevel, zn1 * 1024) : o.v + new Vector3(xn1 * 1024, o.h * perlevel, zn1 * 1024), o.q);
                 go1.transform.parent = go.transform;
                 objectInfo oI = go1.GetComponent<objectInfo>();
                 oI.h = o.h;
@@ -205,7 +205,7 @@ public class terrainMaker : MonoBehaviour
 
         // A random multiple of 90 degrees from the chunk, so the same block always gets the same
         // rotation.
-        GameObject go = Instantiate(groundBlock, new Vector3(x * 8 + xx * 1024, (int)c.t[x, z], z * 8 + zz * 1024), Quaternion.Euler(0, (int)c.Randomrange(x, z, 0, 4, 2534) * 90, 0)) as GameObject;
+        GameObject go = Instantiate(groundBlock, new Vector3(x * 8 + xx * 1024, (int)c.t[x, z], z * 8 + zz * 1024), Quaternion.Euler(0, (int)c.Randomrange(x, z, 0, 4, 2534) * 90, 0));
         go.name = "block_" + xx.ToString() + "_" + zz.ToString() + "_" + x.ToString() + "_" + z.ToString();
         go.GetComponent<blockInfo>().x = x + xx * 128;
         go.GetComponent<blockInfo>().z = z + zz * 128;
@@ -216,7 +216,7 @@ public class terrainMaker : MonoBehaviour
 			foreach (obj o in c.objs[x, z])
             {
 
-                GameObject go1 = Instantiate(o.g, (o.h < 0) ? new Vector3(xx * 1024, o.h * perlevel, zz * 1024) : o.v + new Vector3(xx * 1024, o.h * perlevel, zz * 1024), o.q) as GameObject;
+                GameObject go1 = Instantiate(o.g, (o.h < 0) ? new Vector3(xx * 1024, o.h * perlevel, zz * 1024) : o.v + new Vector3(xx * 1024, o.h * perlevel, zz * 1024), o.q);
                 go1.transform.parent = go.transform;
                 objectInfo oI = go1.GetComponent<objectInfo>();
                 oI.h = o.h;

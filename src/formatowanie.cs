@@ -11,7 +11,7 @@ class formatowanie : MonoBehaviour {
 	int size;
 	int bitCounter;
 	Queue<bool> q = new Queue<bool>();
-	Queue<bool> mq = new Queue<bool>();
+	Queue<bool> output = new Queue<bool>();
 
 	/// <summary>
 	/// Pushes the low bitCount bits, most significant first.
@@ -40,7 +40,7 @@ class formatowanie : MonoBehaviour {
 	void Flush(bool db){
 		size += q.Count;
 		while (q.Count > 0) {
-			mq.Enqueue(q.Peek());
+			output.Enqueue(q.Peek());
 			q.Dequeue();
 		}
 		ResetBitCounter();
@@ -94,8 +94,8 @@ class formatowanie : MonoBehaviour {
 		uint o = 0;
 		for (int i = 0; i < bitNum; i++) {
 			o<<=1;
-			if(mq.Peek()) o++;
-			mq.Dequeue();
+			if(output.Peek()) o++;
+			output.Dequeue();
 		}
 		return o;
 	}
@@ -226,7 +226,7 @@ class formatowanie : MonoBehaviour {
 
 			}
 		}
-		Debug.Log (mq.Count);
+		Debug.Log (output.Count);
 		// Compares compressed bit count to the raw 32 bits per pixel.
 		return this.size + " vs " + t.width * t.height * 32;
 	}

@@ -12,7 +12,7 @@ public class inventory : MonoBehaviour {
 	}
 	public characterWalking cw;
 	public inventoryType typ;
-	List<int> l2 = null;
+	List<int> slotOrder = null;
 	public itemSlot[,] slots = new itemSlot[6,3];//na ekranie
 	void Start () {
 		cw = GetComponent<characterWalking> ();
@@ -27,12 +27,12 @@ public class inventory : MonoBehaviour {
 		for (int i = 0; i < 18; i++) {
 			l.Add (i);
 		}
-		l2 = new List<int> ();
+		slotOrder = new List<int> ();
 		// Random permutation of 0 to 17; each entry r gives slot (r / 3, r % 3), e.g. 17 gives
 		// (5,2).
 		for (int i = 0; i < 18; i++) {
 			int r = Random.Range (0, l.Count);
-			l2.Add (l [r]);
+			slotOrder.Add (l [r]);
 			l.RemoveAt (r);
 		}
 		// Needs cw, which is set above.
@@ -43,7 +43,7 @@ public class inventory : MonoBehaviour {
 		for (int i = 0; i < 6; i++) {
 			for (int j = 0; j < 3; j++) {
 				// Walks the shuffled order, skipping the unused slot (5,2).
-				int r = l2 [j * 6 + i];
+				int r = slotOrder [j * 6 + i];
 				int x = r % 3;
 				r /= 3;
 				if (r == 5 && x == 2)
@@ -106,7 +106,7 @@ public class inventory : MonoBehaviour {
 					// when slots run out is dropped.
 					if (count <= 0)
 						continue;
-					int x = l2 [j * 6 + i];
+					int x = slotOrder [j * 6 + i];
 					int q = x % 3;
 					x /= 3;
 					if (x == 5 && q == 2)
@@ -124,7 +124,7 @@ public class inventory : MonoBehaviour {
 				for (int j = 0; j < 3; j++) {
 					if (count <= 0)
 						continue;
-					int x = l2 [j * 6 + i];
+					int x = slotOrder [j * 6 + i];
 					int q = x % 3;
 					x /= 3;
 					if (x == 5 && q == 2)

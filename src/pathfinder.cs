@@ -23,11 +23,11 @@ public class pathfinder : MonoBehaviour {
 	/// (a+x2-50, b+z2-50).
 	/// </summary>
 	static int[,] odl;
-	static List<int> posibru = new List<int>();
+	static List<int> moves = new List<int>();
 	
 	public static pair findNext(int x1, int z1, int x2, int z2)
 	{
-		posibru.Clear();
+		moves.Clear();
 		
 		// Every cell starts at 1000000, which stands for unreached.
 		odl = new int[101, 101];
@@ -80,28 +80,28 @@ public class pathfinder : MonoBehaviour {
 			}
 		}
 		
-		int drva = odl[50+x1-x2, 50+z1-z2];
+		int distance = odl[50+x1-x2, 50+z1-z2];
 		
-		if(drva == 1000000)
+		if(distance == 1000000)
 			return new pair(-1, -1);
 		
 		// Direction codes are 0 for +x, 1 for +z, 2 for -x and 3 for -z; a neighbour one step
 		// closer to the target is a valid move.
-		if(odl[51-x2+x1, 50-z2+z1]==drva-1)
-			posibru.Add(0);
-		if(odl[50-x2+x1, 49-z2+z1]==drva-1)
-			posibru.Add(3);
-		if(odl[49-x2+x1, 50-z2+z1]==drva-1)
-			posibru.Add(2);
-		if(odl[50-x2+x1, 51-z2+z1]==drva-1)
-			posibru.Add(1);
+		if(odl[51-x2+x1, 50-z2+z1]==distance-1)
+			moves.Add(0);
+		if(odl[50-x2+x1, 49-z2+z1]==distance-1)
+			moves.Add(3);
+		if(odl[49-x2+x1, 50-z2+z1]==distance-1)
+			moves.Add(2);
+		if(odl[50-x2+x1, 51-z2+z1]==distance-1)
+			moves.Add(1);
 		
-		if(posibru.Count == 0)
+		if(moves.Count == 0)
 			return new pair(-1, -1);
 		
 		// Picks at random among equally short moves and returns that direction with the start's
 		// distance to the target.
-		return new pair(posibru[Random.Range(0, posibru.Count)], drva);
+		return new pair(moves[Random.Range(0, moves.Count)], distance);
 	}
 	
 	/// <summary>
@@ -109,7 +109,7 @@ public class pathfinder : MonoBehaviour {
 	/// </summary>
 	public static pair findFlee(int x1, int z1, int x2, int z2)
 	{
-		posibru.Clear();
+		moves.Clear();
 		
 		odl = new int[101, 101];
 		for(int i=0; i<101; i++)
@@ -157,24 +157,24 @@ public class pathfinder : MonoBehaviour {
 			}
 		}
 		
-		int drva = odl[50+x1-x2, 50+z1-z2];
+		int distance = odl[50+x1-x2, 50+z1-z2];
 		
-		if(drva == 1000000)
+		if(distance == 1000000)
 			return new pair(-1, -1);
 		
 		// Picks a neighbour one step farther from the player, so the mob moves away.
-		if(odl[51-x2+x1, 50-z2+z1]==drva+1)
-			posibru.Add(0);
-		if(odl[50-x2+x1, 49-z2+z1]==drva+1)
-			posibru.Add(3);
-		if(odl[49-x2+x1, 50-z2+z1]==drva+1)
-			posibru.Add(2);
-		if(odl[50-x2+x1, 51-z2+z1]==drva+1)
-			posibru.Add(1);
+		if(odl[51-x2+x1, 50-z2+z1]==distance+1)
+			moves.Add(0);
+		if(odl[50-x2+x1, 49-z2+z1]==distance+1)
+			moves.Add(3);
+		if(odl[49-x2+x1, 50-z2+z1]==distance+1)
+			moves.Add(2);
+		if(odl[50-x2+x1, 51-z2+z1]==distance+1)
+			moves.Add(1);
 
-		if(posibru.Count == 0)
+		if(moves.Count == 0)
 			return new pair(-1, -1);
 		
-		return new pair(posibru[Random.Range(0, posibru.Count)], drva);
+		return new pair(moves[Random.Range(0, moves.Count)], distance);
 	}
 }

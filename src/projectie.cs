@@ -13,12 +13,12 @@ public class projectie : MonoBehaviour {
 	{
 		// The target height is the ground height 36 units up, sampled at the tile it is over,
 		// where each tile is 8 units.
-		float drva=36+terrainMaker.getH(Mathf.RoundToInt(transform.position.x/8), Mathf.RoundToInt(transform.position.z/8));
+		float targetH=36+terrainMaker.getH(Mathf.RoundToInt(transform.position.x/8), Mathf.RoundToInt(transform.position.z/8));
 		Vector3 v = transform.position;
 		// Climbs or sinks by 0.5 per step, so the projectile follows the terrain smoothly.
-		if(v.y<drva)
+		if(v.y<targetH)
 			v.y += 0.5f;
-		if(v.y>drva)
+		if(v.y>targetH)
 			v.y -= 0.5f;
 		transform.position=v;
 		speed -= speedLoss;

@@ -11,13 +11,13 @@ public class spellCasting : MonoBehaviour {
     /// <summary>
     /// Number of runes on the circle; the traced sequence is stored as base-8 digits.
     /// </summary>
-    const int en = 8;
+    const int runeCount = 8;
 
     bool ready;
     public GameObject castUI;
     List<Vector2> areas = new List<Vector2>();
     int pressed = 0;
-    public static int lp;
+    public static int lastRune;
     
     characterWalking caster;
     Vector3[] positions;
@@ -26,15 +26,15 @@ public class spellCasting : MonoBehaviour {
 
 	void Start () {
         caster = GetComponent<characterWalking>();
-        positions = new Vector3[en];
-        runes = new GameObject[en];
-        for (int j = 0; j < en; j++) { 
+        positions = new Vector3[runeCount];
+        runes = new GameObject[runeCount];
+        for (int j = 0; j < runeCount; j++) { 
             runes[j] = castUI.transform.Find("rune_" + j).gameObject; 
         }
         // Rune centres sit evenly on a circle of radius 0.75 in normalised UI units, 45 degrees
         // apart.
-        for (float j = 0; j < en; j++) {
-            positions[(int)j] = new Vector3(Mathf.Cos(j / en * 2 * Mathf.PI), Mathf.Sin(j / en * 2 * Mathf.PI), 0) * 0.75f;
+        for (float j = 0; j < runeCount; j++) {
+            positions[(int)j] = new Vector3(Mathf.Cos(j / runeCount * 2 * Mathf.PI), Mathf.Sin(j / runeCount * 2 * Mathf.PI), 0) * 0.75f;
         }
     }
     public void startCasting() {
@@ -44,7 +44,7 @@ public class spellCasting : MonoBehaviour {
             timeForPress = 40;
             pressed = 0;
             // -1 matches no rune index, so the first rune touched always counts.
-            lp = -1;
+            lastRune = -1;
             castUI.SetActive(true);
             caster.mode = characterWalking.Mode.spellCasting;
         }
@@ -74,14 +74,14 @@ public class spellCasting : MonoBehaviour {
                         // 1, which matches the rune circle's units.
                         Vector3 v = rect.InverseTransformPoint(touchInput.position) / rect.rect.width * 2;
                         v.z = 0;
-                        for (int j = 0; j < en; j++) {
+                        for (int j = 0; j < runeCount; j++) {
                             // Skipping the last rune stops a held finger from adding the same rune
                             // every step; touching it again after another rune still counts.
-                            if (j != lp && (v - positions[j]).magnitude<0.3f) {
+                            if (j != lastRune && (v - positions[j]).magnitude<0.3f) {
                                 // Appends rune j as a new base-8 digit; the modulo keeps the value
                                 // inside int range for long traces.
-                                pressed = (pressed * en + j) % 100000000;
-                                lp = j;
+                                pressed = (pressed * runeCount + j) % 100000000;
+                                lastRune = j;
                                 runes[j].GetComponent<colorToLeft>().now = 20;
                             }
                         }

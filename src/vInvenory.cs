@@ -95,7 +95,7 @@ public class vInvenory : MonoBehaviour {
 		}
 	}
 
-	vSlot t;
+	vSlot pressedSlot;
 	int i1;
 	int j1;
 
@@ -110,11 +110,11 @@ public class vInvenory : MonoBehaviour {
 					GameObject s = slots[i, j];
 					updateSlot(i, j);
 					// The touch is hit-tested against the slot rect in the rect's local space; the
-					// last slot under a press is remembered in t, i1 and j1.
+					// last slot under a press is remembered in pressedSlot, i1 and j1.
 					if(s.GetComponent<vSlot>().t.rect.Contains(touchInput.position - s.GetComponent<vSlot>().t.position)){
 						globalVariables.handSlot.GetComponent<hand>().hover =  inv.slots[i, j];
 						if(touchInput.pressed){
-							t = s.GetComponent<vSlot>();
+							pressedSlot = s.GetComponent<vSlot>();
 							i1 = i;
 							j1 = j;
 						}
@@ -123,8 +123,8 @@ public class vInvenory : MonoBehaviour {
 			}
 		}
 		// Acts on the remembered slot only while the touch is still inside it.
-		if(t != null){
-			if(t.t.rect.Contains(touchInput.position - t.t.position) && isActive){
+		if(pressedSlot != null){
+			if(pressedSlot.t.rect.Contains(touchInput.position - pressedSlot.t.position) && isActive){
 				if(touchInput.doubleTapped){
 					if(inv.slots[i1, j1].held.useOrEquip(inv.slots[i1, j1])){
 						inv.slots[i1, j1].count--;

@@ -23,7 +23,7 @@ public class CombatTests
     static bool HasEffect(characterWalking c, int n) { return c.m8.transform.Find("effect_" + n + "(Clone)") != null; }
 
     /// <summary>Double taps the player's slot that holds the item, through the inventory screen.</summary>
-    public static void UseFromInventory(int id)
+    internal static void UseFromInventory(int id)
     {
         inventory inv = GameObject.Find("me").GetComponent<inventory>();
         int row = -1, col = -1;
